@@ -1,5 +1,4 @@
 using MiBiblia.App.Views;
-using Valmedex.Core.Extensions;
 using Valmedex.Core.OS;
 using Valmedex.Xamarin.Extensions;
 using Xamarin.Forms;

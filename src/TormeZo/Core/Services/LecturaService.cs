@@ -9,11 +9,12 @@ using System.Threading.Tasks;
 namespace TormeZo.Core.Services
 {
     /// <summary>
-    /// Client for the daily-readings web service; all requests are relative to this base address.
+    /// Client for the daily-readings web service; all requests are relative to this base address,
+    /// which the MIBIBLIA_LECTURAS_URL environment variable replaces when it is set.
     /// </summary>
     public class LecturaService : WebApiClient
     {
-        public LecturaService() : base("https://www.lecturas.example/webservice/", "/")
+        public LecturaService() : base(Environment.GetEnvironmentVariable("MIBIBLIA_LECTURAS_URL") ?? "https://www.lecturas.example/webservice/", "/")
         {
         }
 

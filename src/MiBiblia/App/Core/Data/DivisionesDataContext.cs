@@ -3,7 +3,6 @@ using MiBiblia.Core.OS;
 using Valmedex.DatosLocales.Core.Data;
 using Valmedex.Core.OS;
 using System;
-using MiBibia.Core;
 using SQLite;
 
 namespace MiBiblia.App.Core.Data

@@ -2,11 +2,9 @@ using MiBiblia.App.Core.LecturaDiaria.Model;
 using MiBiblia.App.Core.Model;
 using MiBiblia.Core.OS;
 using Valmedex.DatosLocales.Core.Data;
-using Valmedex.DatosLocales.Core.Models;
 using Valmedex.Core.OS;
 using System;
 using Xamarin.Essentials;
-using MiBibia.Core;
 using SQLite;
 
 namespace MiBiblia.App.Core.Data

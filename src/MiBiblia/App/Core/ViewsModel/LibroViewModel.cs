@@ -80,8 +80,9 @@ namespace MiBiblia.App.Core.ViewsModel
 
             VersiculoSeleccionado = null;
             // The selection belongs to one chapter, so it is emptied before the new chapter's
-            // verses load.
+            // verses load, and the copy button goes with it.
             VersiculosSeleccionados.Clear();
+            IsCopyVisible = false;
 
             VersiculosActivos = CapituloActivo.Versiculos(dtx);
             foreach (var item in VersiculosActivos)

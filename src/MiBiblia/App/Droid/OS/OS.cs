@@ -23,6 +23,10 @@ namespace MiBiblia.App.Droid.OS
 
         public void HideNavigation(bool show)
         {
+            // Immersive mode: the navigation bar stays hidden until the user swipes from the edge.
+            Activity.Window.DecorView.SystemUiVisibility = show
+                ? (Android.Views.StatusBarVisibility)(Android.Views.SystemUiFlags.HideNavigation | Android.Views.SystemUiFlags.ImmersiveSticky)
+                : Android.Views.StatusBarVisibility.Visible;
         }
 
         public void ShowToast(string text)
