@@ -2,7 +2,6 @@
 // Xamarin.Forms what a platform gives it, and FormsAppCompatActivity hosts the Application. There is
 // no native view: sizes come from the font sizes below, and the text host (Anfitrion) shows the pages.
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -17,8 +16,6 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(global::Android.Content.Context activity, global::Android.OS.Bundle bundle)
         {
             var hilo = SynchronizationContext.Current as global::Android.Host.HiloPrincipal
@@ -26,7 +23,6 @@ namespace Xamarin.Forms
             Device.PlatformServices = new Platform.Android.ServiciosDePlataforma(hilo);
             Device.Info = new Platform.Android.InformacionDeDispositivo();
             DependencyService.Register<ISystemResourcesProvider, Platform.Android.RecursosDelSistema>();
-            IsInitialized = true;
         }
     }
 }

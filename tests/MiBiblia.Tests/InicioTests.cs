@@ -63,7 +63,8 @@ namespace MiBiblia.Tests
             var salida = telefono.Usar("swipe right");
 
             Assert.Contains("» Crashes: System.Net.Http.HttpRequestException", salida.Texto);
-            Assert.Contains("» correo para reportes@correo.example: Reporte de Exception: Repore Mi Biblia: ", salida.Texto);
+            // The report carries the inner exception, the socket's.
+            Assert.Matches("» correo para reportes@correo.example: Reporte de Exception: Repore Mi Biblia: .*-System.Net.Sockets.SocketException", salida.Texto);
             Assert.NotEqual(0, salida.Codigo);
         }
     }

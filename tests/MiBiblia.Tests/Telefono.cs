@@ -89,10 +89,11 @@ namespace MiBiblia.Tests
             foreach (var orden in ordenes.Append("quit"))
                 proceso.StandardInput.WriteLine(orden);
             proceso.StandardInput.Close();
-            var texto = proceso.StandardOutput.ReadToEnd();
+            var texto = proceso.StandardOutput.ReadToEndAsync();
             if (!proceso.WaitForExit(60000))
                 proceso.Kill(true);
-            return new Salida(texto, proceso.ExitCode, error.Result);
+            proceso.WaitForExit();
+            return new Salida(texto.Result, proceso.ExitCode, error.Result);
         }
 
         static int PuertoLibre()
