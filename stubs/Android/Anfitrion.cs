@@ -222,7 +222,6 @@ namespace Android.Host
             for (int vuelta = 0; vuelta < 3; vuelta++)
             {
                 hilo.Asentar(TimeSpan.FromSeconds(15));
-                var actual = Pantalla();
                 var superior = raiz is NavigationPage n ? n.CurrentPage : raiz;
                 if (superior != paginaMostrada)
                 {
