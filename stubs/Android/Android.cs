@@ -18,7 +18,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { Lollipop = 21, Q = 29 }
+    public enum BuildVersionCodes { Q = 29 }
 
     public static class Build
     {
@@ -34,7 +34,7 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
 
-    public enum ScreenOrientation { Unspecified = -1, Portrait = 1 }
+    public enum ScreenOrientation { Portrait = 1 }
 
     public enum Permission { Denied = -1, Granted = 0 }
 }
@@ -83,10 +83,10 @@ namespace Android.Graphics
 namespace Android.Views
 {
     [Flags]
-    public enum SystemUiFlags { Visible = 0, LowProfile = 1, HideNavigation = 2, Fullscreen = 4, ImmersiveSticky = 4096 }
+    public enum SystemUiFlags { HideNavigation = 2, ImmersiveSticky = 4096 }
 
     [Flags]
-    public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
+    public enum StatusBarVisibility { Visible = 0 }
 
     public class View
     {
@@ -109,7 +109,7 @@ namespace Android.Views
 
 namespace Android.Widget
 {
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ToastLength { Short = 0 }
 
     public class Toast
     {
