@@ -242,22 +242,17 @@ namespace Android.Host
                 nombre = $"{carrusel.GetType().Name} › {nombre} ({carrusel.Children.IndexOf((ContentPage)pagina) + 1}/{carrusel.Children.Count})";
             Console.WriteLine($"──── {nombre} ────");
             var ventana = Actividad.Window;
-            var barra = ventana.StatusBarColor?.ToString() ?? "-";
+            var barra = ventana.StatusBarColor;
+            var nombreBarra = barra.HasValue ? NombreDeColor(Color.FromUint(unchecked((uint)barra.Value.ToArgb))) : null;
             var oculta = ventana.DecorView.SystemUiVisibility.HasFlag((global::Android.Views.StatusBarVisibility)global::Android.Views.SystemUiFlags.HideNavigation);
-            Console.WriteLine($"barra de estado: {barra}{NombreDeColor(barra)}{(oculta ? "; navegación oculta" : string.Empty)}");
+            Console.WriteLine($"barra de estado: {barra?.ToString() ?? "-"}{(nombreBarra == null ? string.Empty : $" ({nombreBarra})")}{(oculta ? "; navegación oculta" : string.Empty)}");
             foreach (var trozo in Trozos(pagina))
                 Console.WriteLine(string.Join(" ", trozo.Select(t => t.texto)));
         }
 
-        static string NombreDeColor(string hex)
-        {
-            var nombre = Application.Current.Resources
-                .Where(r => r.Value is Color c && Hex(c) == hex)
-                .Select(r => r.Key).FirstOrDefault();
-            return nombre == null ? string.Empty : $" ({nombre})";
-        }
-
-        static string Hex(Color c) => $"#{(int)(c.A * 255):X2}{(int)(c.R * 255):X2}{(int)(c.G * 255):X2}{(int)(c.B * 255):X2}";
+        /// <summary>The key of the application's colour resource with this colour, if any.</summary>
+        static string NombreDeColor(Color color) =>
+            Application.Current.Resources.Where(r => r.Value is Color c && c == color).Select(r => r.Key).FirstOrDefault();
 
         static IEnumerable<Element> Hijos(Element elemento)
         {
@@ -393,7 +388,7 @@ namespace Android.Host
                     // A narrow bar (a mark, a book's spine) shows as its colour; a background does not.
                     var padre = caja.Parent as VisualElement;
                     return caja.Width > 0 && padre != null && caja.Width <= padre.Width / 5
-                        ? $"▌{NombreDeColor(Hex(caja.BackgroundColor)).Trim(' ', '(', ')')}"
+                        ? $"▌{NombreDeColor(caja.BackgroundColor)}"
                         : string.Empty;
                 case View vista when vista.GetType().Name == "SKCanvasView":
                     return "●";
