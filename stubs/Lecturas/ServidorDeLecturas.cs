@@ -29,7 +29,7 @@ namespace Lecturas
         public string Direccion => oyente.Prefixes.Single();
 
         /// <summary>Seven days of readings from the given day on.</summary>
-        public string Semana(DateTime desde)
+        string Semana(DateTime desde)
         {
             var lecturas = JArray.Parse(File.ReadAllText(archivo));
             var semana = new JArray();

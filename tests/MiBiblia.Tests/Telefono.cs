@@ -112,7 +112,7 @@ namespace MiBiblia.Tests
         }
     }
 
-    /// <summary>What the app printed: the screens, one after each command, and the device's lines.</summary>
+    /// <summary>What the app printed, and its screens: the first, then one after each command.</summary>
     public class Salida
     {
         public Salida(string texto, int codigo, string error)
@@ -138,9 +138,6 @@ namespace MiBiblia.Tests
         public string Error { get; }
         public List<string> Pantallas { get; }
         public string Ultima => Pantallas.Last();
-
-        /// <summary>The lines of what the app asked the device, without their "» ".</summary>
-        public List<string> Dispositivo => Texto.Split('\n').Where(l => l.StartsWith("» ")).Select(l => l.Substring(2)).ToList();
 
         public override string ToString() => Texto + Error;
     }
