@@ -85,6 +85,8 @@ namespace Android.Host
         public static int Ejecutar(Assembly app)
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
+            // A phone gives the app a documents folder that exists; here it is $HOME/Documents.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             hilo = new HiloPrincipal();
             SynchronizationContext.SetSynchronizationContext(hilo);
 
