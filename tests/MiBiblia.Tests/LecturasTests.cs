@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace MiBiblia.Tests
@@ -36,13 +37,14 @@ namespace MiBiblia.Tests
         [Fact]
         public void LaLecturaGuardadaSeUsaSinElServicio()
         {
-            using var telefono = new Telefono().ConServicio(Telefono.Lectura(("P_lectura", "Lectura guardada.")));
+            using var telefono = new Telefono().ConServicio(Telefono.Lectura(sinSegunda.Append(("P_lectura", "Lectura guardada.")).ToArray()));
             telefono.Usar();
             telefono.ApagarServicio();
 
-            var salida = telefono.Usar();
+            var salida = telefono.Usar("tap Jn 1");
 
-            Assert.Contains("\n● Gn 1, 1-4 Lectura guardada.\n", salida.Ultima);
+            Assert.EndsWith("\n● Gn 1, 1-4 Lectura guardada.\nResumen del salmo. ● Sal 2, 1-4\n● Jn 1, 1-4 Texto del evangelio.", salida.Pantallas[0]);
+            Assert.StartsWith("──── LecturasPage › ContentPage (3/5)", salida.Ultima);
             Assert.Equal(0, salida.Codigo);
         }
 

@@ -22,7 +22,16 @@ namespace MiBiblia.Tests
 
         readonly string casa = Directory.CreateTempSubdirectory("mibiblia-").FullName;
         ServidorDeLecturas servicio;
-        readonly int puerto = PuertoLibre();
+        // The service's port, bound without listening until the service starts, so that no other
+        // test takes it and, without the service, the app's request is refused.
+        readonly Socket reserva = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        readonly int puerto;
+
+        public Telefono()
+        {
+            reserva.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+            puerto = ((IPEndPoint)reserva.LocalEndPoint).Port;
+        }
 
         /// <summary>A day's readings for every day of the week; a field set to null is left out.</summary>
         public static JObject Lectura(params (string campo, string valor)[] cambios)
@@ -62,6 +71,7 @@ namespace MiBiblia.Tests
         {
             var archivo = Path.Combine(casa, "lecturas.json");
             File.WriteAllText(archivo, new JArray(lectura ?? Lectura()).ToString());
+            reserva.Close();
             servicio = new ServidorDeLecturas(puerto, archivo);
             return this;
         }
@@ -96,18 +106,10 @@ namespace MiBiblia.Tests
             return new Salida(texto.Result, proceso.ExitCode, error.Result);
         }
 
-        static int PuertoLibre()
-        {
-            var oyente = new TcpListener(IPAddress.Loopback, 0);
-            oyente.Start();
-            var puerto = ((IPEndPoint)oyente.LocalEndpoint).Port;
-            oyente.Stop();
-            return puerto;
-        }
-
         public void Dispose()
         {
             ApagarServicio();
+            reserva.Dispose();
             Directory.Delete(casa, true);
         }
     }

@@ -14,6 +14,9 @@ namespace MiBiblia.App.Core.BL
     {
         public async Task<Lectura> ObtenerDeHoy()
         {
+            // The view models start this in their constructors, before their pages subscribe to
+            // them; yielding first keeps a quick database answer from arriving before that.
+            await Task.Yield();
             var dtx = new LecturasDataContext();
             var hoy = DateTime.Today.ToString("yyyy-MM-dd");
             var lectura = await dtx.AsQueryableAsync<Lectura>()
