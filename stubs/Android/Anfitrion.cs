@@ -369,15 +369,18 @@ namespace Android.Host
             return lineas;
         }
 
+        /// <summary>A label's text: its spans together, or its Text.</summary>
+        internal static string TextoDe(Label label) => label.FormattedText != null
+            ? string.Concat(label.FormattedText.Spans.Select(s => s.Text))
+            : label.Text ?? string.Empty;
+
         /// <summary>What a leaf shows, or null for a container.</summary>
         static string Texto(Element elemento)
         {
             switch (elemento)
             {
                 case Label label:
-                    return label.FormattedText != null
-                        ? string.Concat(label.FormattedText.Spans.Select(s => s.Text))
-                        : label.Text ?? string.Empty;
+                    return TextoDe(label);
                 case Entry entry:
                     return $"[entrada: {(string.IsNullOrEmpty(entry.Text) ? entry.Placeholder : entry.Text)}]";
                 case Image imagen:

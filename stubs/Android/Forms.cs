@@ -135,9 +135,7 @@ namespace Xamarin.Forms.Platform.Android
             switch (view)
             {
                 case Label label:
-                    var texto = label.FormattedText != null
-                        ? string.Concat(label.FormattedText.Spans.Select(s => s.Text))
-                        : label.Text ?? string.Empty;
+                    var texto = global::Android.Host.Anfitrion.TextoDe(label);
                     var tamaño = label.FontSize > 0 ? label.FontSize : 14;
                     var anchoTexto = texto.Length * tamaño / 2;
                     var lineas = label.LineBreakMode == LineBreakMode.WordWrap || label.LineBreakMode == LineBreakMode.CharacterWrap
