@@ -1,7 +1,7 @@
 // Stand-in for an Android device running the app: it starts the [Activity(MainLauncher = true)]
 // class as the system would, then reads one command a line from standard input, lets the pending UI
 // work finish, and prints the current screen as text. Commands: tap TEXT, type TEXT, enter,
-// swipe left|right, back, quit. What the app asks of the device (toast, share, clipboard, speech,
+// swipe left|right, back, wait SECONDS, quit. What the app asks of the device (toast, share, clipboard, speech,
 // browser, e-mail) is printed by each stand-in as it happens, on lines that begin with "»".
 using System;
 using System.Collections.Concurrent;
@@ -103,6 +103,8 @@ namespace Android.Host
                     continue;
                 if (linea == "quit")
                     break;
+                // What came due while the screen was shown, such as the end of speech, runs first.
+                hilo.Asentar(TimeSpan.FromSeconds(15));
                 Console.WriteLine($"> {linea}");
                 Ordenar(linea);
                 if (Actividad.IsFinishing)
@@ -141,6 +143,9 @@ namespace Android.Host
                     break;
                 case "swipe" when argumento == "left" || argumento == "right":
                     Deslizar(argumento == "left" ? SwipeDirection.Left : SwipeDirection.Right);
+                    break;
+                case "wait" when int.TryParse(argumento, out var segundos):
+                    Thread.Sleep(segundos * 1000);
                     break;
                 case "back":
                     if (!Application.Current.MainPage.SendBackButtonPressed())

@@ -74,12 +74,29 @@ namespace Xamarin.Essentials
 
     public static class TextToSpeech
     {
-        /// <summary>Hands the text to the speech engine; stopping it through the token is reported.</summary>
-        public static Task SpeakAsync(string text, CancellationToken cancelToken = default)
+        /// <summary>
+        /// Speaks the text for as long as a voice takes to say it (40 ms a character), or until the
+        /// token stops it; both ends are reported. The host shows the screen and takes commands
+        /// meanwhile, so the wait is not counted as work of the app's.
+        /// </summary>
+        public static async Task SpeakAsync(string text, CancellationToken cancelToken = default)
         {
             Console.WriteLine($"» voz: {text}");
-            cancelToken.Register(() => Console.WriteLine("» voz: detenida"));
-            return Task.CompletedTask;
+            var hilo = SynchronizationContext.Current;
+            hilo?.OperationCompleted();
+            try
+            {
+                await Task.Delay(text.Length * 40, cancelToken);
+                Console.WriteLine("» voz: terminada");
+            }
+            catch (TaskCanceledException)
+            {
+                Console.WriteLine("» voz: detenida");
+            }
+            finally
+            {
+                hilo?.OperationStarted();
+            }
         }
     }
 }

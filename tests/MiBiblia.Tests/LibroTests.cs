@@ -79,12 +79,15 @@ namespace MiBiblia.Tests
         [Fact]
         public void J9_LeerEnVozAltaSinCitaYDetenerlo()
         {
-            var salida = EnGenesis("tap El pastor", "tap play", "tap stop");
+            var salida = EnGenesis("tap El pastor", "tap play", "tap stop", "tap play", "wait 4");
 
             Assert.Contains("» voz:  El pastor contó sus ovejas junto al pozo antes del anochecer.\n──── LibroPage", salida.Texto);
             Assert.Contains("\n[stop.png]\n", salida.Pantallas[4]);
             Assert.Contains("» voz: detenida", salida.Texto);
             Assert.Contains("\n[play.png]\n", salida.Pantallas[5]);
+            // Speech that ends by itself brings the play button back.
+            Assert.Contains("» voz: terminada\n──── LibroPage", salida.Texto);
+            Assert.Contains("\n[play.png]\n", salida.Pantallas[7]);
         }
     }
 }

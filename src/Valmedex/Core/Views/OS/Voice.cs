@@ -25,9 +25,13 @@ namespace Valmedex.Core.Views.OS
                 cancelTocken.Cancel();
             }
 
-            cancelTocken = new CancellationTokenSource();
+            var tocken = cancelTocken = new CancellationTokenSource();
             StartedSpeaking?.Invoke(this, new EventArgs());
             await TextToSpeech.SpeakAsync(text, cancelTocken.Token);
+            // Speech that ends by itself drops its token, so IsSpeaking turns false; a newer
+            // call's token is left alone.
+            if (cancelTocken == tocken)
+                cancelTocken = null;
 
             StopedSpeaking?.Invoke(this, new EventArgs());
         }
