@@ -23,13 +23,14 @@ namespace MiBiblia.Tests
         [Fact]
         public void LasCitasSeAcortanConLaAbreviaturaDelLibroYHastaDiezCaracteres()
         {
-            using var telefono = new Telefono().ConServicio(Telefono.Lectura(
-                ("S_lectura_cita", "Génesis 12, 1-20"), ("Evangelio_cita", "Hechos 2, 1-11")));
+            using var telefono = new Telefono().ConServicio(Telefono.Lectura(("P_lectura_cita", "1 Corintios 3, 1-9"),
+                ("Salmo_cita", "Salmos"), ("S_lectura_cita", "Génesis 12, 1-20"), ("Evangelio_cita", "Hechos 2, 1-11")));
 
             var pantalla = telefono.Usar().Ultima;
 
-            Assert.Contains("\n● Gn 1, 1-4 ", pantalla);
-            Assert.Contains(" ● Sal 2, 1-4\n", pantalla);
+            // A numbered book keeps its number, and a book named alone still gets its abbreviation.
+            Assert.Contains("\n● 1Co 3, 1-9 ", pantalla);
+            Assert.Contains(" ● Sal \n", pantalla);
             Assert.Contains("\n● Gn 12, 1-2... ", pantalla);
             Assert.EndsWith(" ● Hec 2, 1-1...", pantalla);
         }

@@ -23,25 +23,21 @@ namespace MiBiblia.App.Core.BL
             var versiculo = string.Empty;
             var abreviatura = string.Empty;
             var charactersOfCadena = cadena.ToCharArray();
-            // The first digit splits the book name from the chapter; FirstOrDefault gives '\0'
-            // when there is none.
-            var letter2Find = charactersOfCadena.FirstOrDefault(c => char.IsDigit(c));
-            var isFinded = char.IsDigit(letter2Find);
+            // The first digit after the first character splits the book name from the chapter, so
+            // a numbered book such as "1 Corintios" keeps its number; FindIndex gives -1 when
+            // there is none, and then the whole text is the book.
+            var letter2Find = Array.FindIndex(charactersOfCadena, 1, c => char.IsDigit(c));
+            var isFinded = letter2Find > 0;
+            // Example: "Juan 3:16" splits at '3', so libro is "Juan" and capitulo "3:16".
+            libro = (isFinded ? cadena.Substring(0, letter2Find) : cadena).TrimEnd();
+            var dtx = new BibliaDataContext();
+            abreviatura = dtx.AsQueryable<Libro>()
+                .Where(l => l.Nombre.StartsWith(libro))
+                .Select(l => l.Abreviatura)
+                .FirstOrDefault();
             if (isFinded)
             {
-                // Example: "Juan 3:16" splits on '3', so libro is "Juan" and capitulo "3:16".
-                var strings = cadena.Split(letter2Find);
-                libro = strings.First().TrimEnd();
-                var dtx = new BibliaDataContext();
-                abreviatura = dtx.AsQueryable<Libro>()
-                    .Where(l => l.Nombre.StartsWith(libro))
-                    .Select(l => l.Abreviatura)
-                    .FirstOrDefault();
-                // Always true here, because the digit was found in cadena.
-                if (cadena.IndexOf(letter2Find) >= 0)
-                {
-                    capitulo = cadena.Substring(cadena.IndexOf(letter2Find));
-                }
+                capitulo = cadena.Substring(letter2Find);
             }
 
             string result;
