@@ -1,5 +1,6 @@
 using MiBiblia.Core.Model;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -65,11 +66,11 @@ namespace MiBiblia.App.CV {
 
                 if (!view.IsVersiculosSeleccionables) {
                     // Selection syncs with VersiculosSeleccionados only in multiple mode; turning
-                    // it off detaches the list so later taps cannot write into it.
-                    view.versiculos.RemoveBinding(SelectableItemsView.SelectedItemsProperty);
+                    // it off detaches the handler so later taps cannot write into it.
+                    view.versiculos.SelectionChanged -= view.Versiculos_SelectionChanged;
                 }
                 else {
-                    view.versiculos.SetBinding(SelectableItemsView.SelectedItemsProperty, nameof(VersiculosSeleccionados), BindingMode.TwoWay);
+                    view.versiculos.SelectionChanged += view.Versiculos_SelectionChanged;
                 }
             });
         public static readonly BindableProperty ShareCommandProperty = BindableProperty.Create(
@@ -132,6 +133,17 @@ namespace MiBiblia.App.CV {
             // Pulls the frame left by the default label font size, for example a size of 14 gives
             // a left margin of -14, while the other margins stay as they are.
             frame.Margin = new Thickness(Device.GetNamedSize(NamedSize.Default, typeof(Label)) * -1, frame.Margin.Top, frame.Margin.Right, frame.Margin.Bottom);
+        }
+
+        /// <summary>
+        /// The list's selection holds plain objects, so it reaches VersiculosSeleccionados through
+        /// each verse's Seleccionado, which the screen's view model follows.
+        /// </summary>
+        void Versiculos_SelectionChanged(object sender, SelectionChangedEventArgs e) {
+            foreach (Versiculo versiculo in e.PreviousSelection.Except(e.CurrentSelection))
+                versiculo.Seleccionado = false;
+            foreach (Versiculo versiculo in e.CurrentSelection.Except(e.PreviousSelection))
+                versiculo.Seleccionado = true;
         }
 
     }

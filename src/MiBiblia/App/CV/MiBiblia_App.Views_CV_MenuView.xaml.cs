@@ -89,15 +89,16 @@ namespace MiBiblia.App.CV {
                 {
                     iconCell.Width = contenedor.Height;
                 }
-                // Shrinks the logo to 40% of its current rendered height, e.g. 50 becomes 20.
-                icon.HeightRequest = icon.Height - icon.Height * 0.6;
+                // Sizes the logo to 40% of its square cell, e.g. a 50-wide cell gives 20, so a
+                // repeated size change does not shrink it again.
+                icon.HeightRequest = iconCell.Width.Value * 0.4;
             };
             iconBackground.PaintSurface += (s, e) => {
                 var info = e.Info;
                 var canvas = e.Surface.Canvas;
                 // Clears the previous circle so a colour change leaves no trace.
                 canvas.Clear();
-                var paint = new SKPaint();
+                using var paint = new SKPaint();
                 paint.Color = ActiveColor.ToSKColor();
                 // The circle's diameter equals the canvas height and it is centred horizontally,
                 // so in a square cell it fills the column across both rows.

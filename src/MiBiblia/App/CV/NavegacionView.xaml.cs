@@ -93,17 +93,16 @@ namespace MiBiblia.App.CV
         }
 
         /// <summary>
-        /// This shows or hides play and stop together, even though they sit in the same cell.
-        /// Setting it to true after IsSpeaking has been set shows both icons at once. Whichever of
-        /// the two properties changes last decides what is visible.
+        /// This shows or hides the voice buttons; when shown, IsSpeaking picks play or stop, which
+        /// share one cell.
         /// </summary>
         public static readonly BindableProperty IsVisibleReproducirVozProperty = BindableProperty.Create(nameof(IsVisibleReproducirVoz), typeof(bool), typeof(NavegacionView), true, BindingMode.TwoWay, null, (bindable, oldValue, newValue) =>
         {
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsVisibleReproducirVoz = (bool)newValue;
 
-            navegacion.vozPlay.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz;
-            navegacion.vozStop.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz;
+            navegacion.vozPlay.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz && !navegacion.IsSpeaking;
+            navegacion.vozStop.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz && navegacion.IsSpeaking;
         });
 
         public bool IsVisibleReproducirVoz
@@ -114,15 +113,15 @@ namespace MiBiblia.App.CV
 
         /// <summary>
         /// Defaults to false to match the XAML, where stop starts hidden and play shows. Play and
-        /// stop are always opposite after this callback runs.
+        /// stop are opposite after this callback runs, unless IsVisibleReproducirVoz hides both.
         /// </summary>
         public static readonly BindableProperty IsSpeakingProperty = BindableProperty.Create(nameof(IsSpeaking), typeof(bool), typeof(NavegacionView), false, BindingMode.TwoWay, null, (bindable, oldValue, newValue) =>
         {
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsSpeaking = (bool)newValue;
 
-            navegacion.vozPlay.IsVisible = !((NavegacionView)bindable).IsSpeaking;
-            navegacion.vozStop.IsVisible = ((NavegacionView)bindable).IsSpeaking;
+            navegacion.vozPlay.IsVisible = navegacion.IsVisibleReproducirVoz && !((NavegacionView)bindable).IsSpeaking;
+            navegacion.vozStop.IsVisible = navegacion.IsVisibleReproducirVoz && ((NavegacionView)bindable).IsSpeaking;
         });
 
         public bool IsSpeaking

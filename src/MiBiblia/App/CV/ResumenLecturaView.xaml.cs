@@ -199,7 +199,7 @@ namespace MiBiblia.App.CV
         /// </summary>
         void Ruscar(Boolean sombra, ref DatosLienzo lienzo)
         {
-            var pincel = new SkiaSharp.SKPaint();
+            using var pincel = new SkiaSharp.SKPaint();
             if (sombra)
             {
                 // This needs a Color resource keyed "Shadow" in the application resources. If it
@@ -207,7 +207,8 @@ namespace MiBiblia.App.CV
                 pincel.Color = ((Color)Application.Current.Resources["Shadow"]).ToSKColor();
                 // An Outer blur paints only outside the shape's edge, so the shadow makes a halo
                 // around the drop rather than tinting it.
-                pincel.MaskFilter = SkiaSharp.SKMaskFilter.CreateBlur(SkiaSharp.SKBlurStyle.Outer, 7);
+                using var desenfoque = SkiaSharp.SKMaskFilter.CreateBlur(SkiaSharp.SKBlurStyle.Outer, 7);
+                pincel.MaskFilter = desenfoque;
             }
             else
             {

@@ -19,8 +19,8 @@ namespace MiBiblia.App.CV
                 {
                     var control = (TestamentoView)bindable;
                     control.Libros = (List<Core.Model.Division>)newValue;
-                    // Views for the new list are appended after any already in divisiones. A null
-                    // list makes the foreach throw.
+                    // Views for the new list replace any already in divisiones; a null list leaves
+                    // none.
                     control.MostrarLibros();
                 });
 
@@ -39,7 +39,8 @@ namespace MiBiblia.App.CV
         {
             // Accent colours start at 1 and carry over from one division to the next.
             var colorIni = (short)1;
-            foreach (var libro in Libros)
+            divisiones.Children.Clear();
+            foreach (var libro in Libros ?? new List<Core.Model.Division>())
             {
                 AgrupacionLibrosView vista = new AgrupacionLibrosView();
 

@@ -28,7 +28,7 @@ namespace MiBiblia.App.Views
             };
 
             // Only additions are rendered; any change that leaves the collection empty clears all
-            // views, so a reset or removal with items remaining leaves stale rows.
+            // views, so a reset or removal with items remaining leaves stale rows and adds none.
             ViewModel.Versiculos.CollectionChanged += (s, e) =>
             {
                 if (ViewModel.Versiculos.Count == 0)
@@ -37,9 +37,8 @@ namespace MiBiblia.App.Views
                     return;
                 }
 
-                // NewItems is null for a Reset, so this relies on the empty-count check above
-                // having returned first.
-                foreach (Versiculo versiculo in e.NewItems)
+                // NewItems is null for a removal or a reset, which then adds nothing.
+                foreach (Versiculo versiculo in e.NewItems ?? new Versiculo[0])
                 {
                     VersiculoView versiculoView = new VersiculoView
                     {

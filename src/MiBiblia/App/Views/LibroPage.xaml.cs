@@ -76,7 +76,7 @@ namespace MiBiblia.App.Views
 
             canvas.Clear();
 
-            var paint = new SKPaint
+            using var paint = new SKPaint
             {
                 Color = mainColor
             };

@@ -47,7 +47,9 @@ namespace MiBiblia.App.Droid.OS
                     {
                         using (var br = new System.IO.BinaryReader(Android.App.Application.Context.Assets.Open(nombreAsset)))
                         {
-                            using (var bw = new System.IO.BinaryWriter(new System.IO.FileStream(sqlite_file, System.IO.FileMode.Create)))
+                            // The copy is written beside the file and renamed once whole, so a copy
+                            // cut short is never taken for the database and is made again next time.
+                            using (var bw = new System.IO.BinaryWriter(new System.IO.FileStream(sqlite_file + ".tmp", System.IO.FileMode.Create)))
                             {
                                 byte[] buffer = new byte[2048];
                                 int len = 0;
@@ -57,6 +59,7 @@ namespace MiBiblia.App.Droid.OS
                                 }
                             }
                         }
+                        System.IO.File.Move(sqlite_file + ".tmp", sqlite_file);
                     }
                     catch (System.Exception ex)
                     { throw ex; }
