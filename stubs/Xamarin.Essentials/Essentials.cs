@@ -75,7 +75,7 @@ namespace Xamarin.Essentials
     public static class TextToSpeech
     {
         /// <summary>
-        /// Speaks the text for as long as a voice takes to say it (40 ms a character), or until the
+        /// Speaks the text for as long as a voice takes to say it (60 ms a character), or until the
         /// token stops it; both ends are reported. The host shows the screen and takes commands
         /// meanwhile, so the wait is not counted as work of the app's.
         /// </summary>
@@ -86,7 +86,7 @@ namespace Xamarin.Essentials
             hilo?.OperationCompleted();
             try
             {
-                await Task.Delay(text.Length * 40, cancelToken);
+                await Task.Delay(text.Length * 60, cancelToken);
                 Console.WriteLine("» voz: terminada");
             }
             catch (TaskCanceledException)

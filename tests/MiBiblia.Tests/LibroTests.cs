@@ -79,7 +79,7 @@ namespace MiBiblia.Tests
         [Fact]
         public void J9_LeerEnVozAltaSinCitaYDetenerlo()
         {
-            var salida = EnGenesis("tap El pastor", "tap play", "tap stop", "tap play", "wait 4");
+            var salida = EnGenesis("tap El pastor", "tap play", "tap stop", "tap play", "wait 6");
 
             Assert.Contains("» voz:  El pastor contó sus ovejas junto al pozo antes del anochecer.\n──── LibroPage", salida.Texto);
             Assert.Contains("\n[stop.png]\n", salida.Pantallas[4]);
