@@ -5,8 +5,8 @@ using SkiaSharp;
 using SkiaSharp.Views.Forms;
 
 namespace MiBiblia.App.CV {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class MenuView : global::Xamarin.Forms.ContentView {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MenuView : ContentView {
 
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(
                     propertyName: "Title",

@@ -37,7 +37,7 @@ namespace MiBiblia.App.CV
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsVisibleAtras = (bool)newValue;
 
-            navegacion.atras.IsVisible = ((NavegacionView)bindable).IsVisibleAtras;
+            navegacion.atras.IsVisible = navegacion.IsVisibleAtras;
         });
 
         public bool IsVisibleAtras
@@ -51,7 +51,7 @@ namespace MiBiblia.App.CV
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsVisibleSiguiente = (bool)newValue;
 
-            navegacion.siguiente.IsVisible = ((NavegacionView)bindable).IsVisibleSiguiente;
+            navegacion.siguiente.IsVisible = navegacion.IsVisibleSiguiente;
         });
 
         public bool IsVisibleSiguiente
@@ -101,8 +101,8 @@ namespace MiBiblia.App.CV
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsVisibleReproducirVoz = (bool)newValue;
 
-            navegacion.vozPlay.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz && !navegacion.IsSpeaking;
-            navegacion.vozStop.IsVisible = ((NavegacionView)bindable).IsVisibleReproducirVoz && navegacion.IsSpeaking;
+            navegacion.vozPlay.IsVisible = navegacion.IsVisibleReproducirVoz && !navegacion.IsSpeaking;
+            navegacion.vozStop.IsVisible = navegacion.IsVisibleReproducirVoz && navegacion.IsSpeaking;
         });
 
         public bool IsVisibleReproducirVoz
@@ -120,8 +120,8 @@ namespace MiBiblia.App.CV
             NavegacionView navegacion = (NavegacionView)bindable;
             navegacion.IsSpeaking = (bool)newValue;
 
-            navegacion.vozPlay.IsVisible = navegacion.IsVisibleReproducirVoz && !((NavegacionView)bindable).IsSpeaking;
-            navegacion.vozStop.IsVisible = navegacion.IsVisibleReproducirVoz && ((NavegacionView)bindable).IsSpeaking;
+            navegacion.vozPlay.IsVisible = navegacion.IsVisibleReproducirVoz && !navegacion.IsSpeaking;
+            navegacion.vozStop.IsVisible = navegacion.IsVisibleReproducirVoz && navegacion.IsSpeaking;
         });
 
         public bool IsSpeaking

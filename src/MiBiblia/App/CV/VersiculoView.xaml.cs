@@ -19,7 +19,7 @@ namespace MiBiblia.App.CV
                 // The verse becomes the binding context, so the XAML paths Numero, Texto,
                 // Seleccionado and Abreviatura resolve against this verse rather than the
                 // inherited page context.
-                vi.BindingContext = vi.Versiculo as Versiculo;
+                vi.BindingContext = vi.Versiculo;
             }
         );
 

@@ -39,7 +39,7 @@ namespace MiBiblia.App.Views
 
             // This colour covers the default page. Setting CurrentPage below fires the
             // page-changed handler instead.
-            DependencyService.Get<IOS>().SetStatusBarColor(((Xamarin.Forms.Color)Xamarin.Forms.Application.Current.Resources["ColorAccent1"]).GetHexString());
+            DependencyService.Get<IOS>().SetStatusBarColor(((Color)Application.Current.Resources["ColorAccent1"]).GetHexString());
             DependencyService.Get<IOS>().HideNavigation(true);
 
             CurrentPageChanged += (s, e) =>

@@ -57,7 +57,7 @@ namespace Valmedex.Core.OS
         {
             if (!Instances.ContainsKey(typeof(I)))
             {
-                Instances.Add(typeof(I), (I)Activator.CreateInstance(Dependencies[typeof(I)]));
+                Instances.Add(typeof(I), Activator.CreateInstance(Dependencies[typeof(I)]));
             }
 
             return (I)Instances[typeof(I)];

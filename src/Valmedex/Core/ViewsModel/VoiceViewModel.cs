@@ -46,12 +46,12 @@ namespace Valmedex.Core.ViewsModel
             get
             {
                 return speakCommand
-                    ?? (speakCommand = new RelayCommand<string>(new System.Action<string>(async (text) =>
+                    ?? (speakCommand = new RelayCommand<string>(async (text) =>
                     {
                         // Lets the owner rewrite the text by reference before it is spoken.
                         PrepareText?.Invoke(ref text);
                         await service.Speach(text);
-                    }), (s) => !IsSpeaking));
+                    }, (s) => !IsSpeaking));
             }
         }
 
