@@ -18,7 +18,7 @@ namespace Android.OS
 {
     public class Bundle { }
 
-    public enum BuildVersionCodes { Q = 29 }
+    public enum BuildVersionCodes { Lollipop = 21, Q = 29 }
 
     public static class Build
     {

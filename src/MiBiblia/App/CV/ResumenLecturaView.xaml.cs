@@ -29,8 +29,8 @@ namespace MiBiblia.App.CV
                 var lienzo = new DatosLienzo { info = info, canvas = canvas };
                 // The shadow pass must run before the fill pass so the solid drop is painted over
                 // it. Swapping the calls would put the blurred shadow on top of the badge.
-                Ruscar(true, ref lienzo);
-                Ruscar(false, ref lienzo);
+                PintarGota(true, ref lienzo);
+                PintarGota(false, ref lienzo);
             };
         }
         void Tapped(object sender, EventArgs e)
@@ -52,9 +52,9 @@ namespace MiBiblia.App.CV
             gotaCanvas.HeightRequest = tamaño;
 
             var col = contenedor.ColumnDefinitions;
-            // Posiciones.Izquierda is 0 and puts the badge in column 0. Any other value puts it in
+            // Posiciones.Izquierda puts the badge in column 0. Any other value puts it in
             // column 1, and the text takes the remaining column.
-            var ixGota = (int)Posición == 0 ? 0 : 1;
+            var ixGota = Posición == Posiciones.Izquierda ? 0 : 1;
             var ixCont = ixGota == 0 ? 1 : 0;
             col[ixGota].Width = GridLength.Auto;
             col[ixCont].Width = GridLength.Star;
@@ -62,7 +62,7 @@ namespace MiBiblia.App.CV
             Grid.SetColumn(contenido, ixCont);
 
             // The text is aligned toward the badge's side.
-            contenido.HorizontalTextAlignment = (int)Posición == 0 ? TextAlignment.Start : TextAlignment.End;
+            contenido.HorizontalTextAlignment = Posición == Posiciones.Izquierda ? TextAlignment.Start : TextAlignment.End;
 
             // Orientation and colour only affect drawing, so a repaint is needed even when the
             // layout is unchanged.
@@ -71,7 +71,7 @@ namespace MiBiblia.App.CV
 
         #region Properties
         /// <summary>
-        /// The corner the drop points toward. The value chooses which quadrant Ruscar fills with a
+        /// The corner the drop points toward. The value chooses which quadrant PintarGota fills with a
         /// square.
         /// </summary>
         public enum Orientaciones { IzquierdaSuperior, DerechaSuperior, DerechaInferior, IzquierdaInferior }
@@ -197,7 +197,7 @@ namespace MiBiblia.App.CV
         /// ColorGota. The shape is a circle plus one square quadrant, which squares off the corner
         /// chosen by Orientación.
         /// </summary>
-        void Ruscar(Boolean sombra, ref DatosLienzo lienzo)
+        void PintarGota(Boolean sombra, ref DatosLienzo lienzo)
         {
             using var pincel = new SkiaSharp.SKPaint();
             if (sombra)

@@ -12,7 +12,7 @@ namespace MiBiblia.App.Droid.OS
         public void SetStatusBarColor(string color)
         {
             // Status and navigation bar colours can only be set from API 21 (Lollipop) on.
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 // Activity must already be set. ParseColor throws on a string it cannot parse, and
                 // both bars get the same colour.
