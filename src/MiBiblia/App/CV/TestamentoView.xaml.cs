@@ -40,7 +40,7 @@ namespace MiBiblia.App.CV
             // Accent colours start at 1 and carry over from one division to the next.
             var colorIni = (short)1;
             divisiones.Children.Clear();
-            foreach (var libro in Libros ?? new List<Core.Model.Division>())
+            foreach (var division in Libros ?? new List<Core.Model.Division>())
             {
                 AgrupacionLibrosView vista = new AgrupacionLibrosView();
 
@@ -48,7 +48,7 @@ namespace MiBiblia.App.CV
                 // The command reference is copied when each view is built, so AbrirLibroCommand
                 // has to be set before Libros for the views to receive it.
                 vista.AbrirLibroCommand = AbrirLibroCommand;
-                vista.Division = libro;
+                vista.Division = division;
                 // Postfix on a property: colorIni takes this view's ColorAcentoFinal as read, then
                 // the view's own value is raised by one. If the final is 3, the next division
                 // starts at 3 and this view's final becomes 4.

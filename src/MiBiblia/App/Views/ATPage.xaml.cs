@@ -1,4 +1,3 @@
-#pragma warning disable RCS1036 // Remove unnecessary blank line.
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -8,8 +7,6 @@ namespace MiBiblia.App.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ATPage : ContentPage
-
-
     {
         private TestamentoViewModel VM => this.BindingContext as TestamentoViewModel;
         public ATPage()

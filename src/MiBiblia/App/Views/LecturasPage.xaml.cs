@@ -47,8 +47,8 @@ namespace MiBiblia.App.Views
                 // Each page's Content must be a Grid whose first child is a MenuView, or this
                 // throws.
                 var content = CurrentPage.Content as Grid;
-                var MenuView = content.Children.First() as MiBiblia.App.CV.MenuView;
-                DependencyService.Get<IOS>().SetStatusBarColor(MenuView.ActiveColor.GetHexString());
+                var menuView = content.Children.First() as MiBiblia.App.CV.MenuView;
+                DependencyService.Get<IOS>().SetStatusBarColor(menuView.ActiveColor.GetHexString());
             };
 
             // An empty or unknown value leaves the first page current. The indices assume the

@@ -14,8 +14,7 @@ namespace Valmedex.Xamarin.Extensions
             int g = (int)(color.G * 255);
             int b = (int)(color.B * 255);
             int a = (int)(color.A * 255);
-            string str = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", a, r, g, b);
-            return str;
+            return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", a, r, g, b);
         }
     }
 }

@@ -20,7 +20,6 @@ namespace MiBiblia.App.Core.BL
                 return cadena;
             var libro = string.Empty;
             var capitulo = string.Empty;
-            var versiculo = string.Empty;
             var abreviatura = string.Empty;
             var charactersOfCadena = cadena.ToCharArray();
             // The first digit after the first character splits the book name from the chapter, so
@@ -64,10 +63,9 @@ namespace MiBiblia.App.Core.BL
         public async Task<List<Libro>> BuscarLibros(string filtro)
         {
             var dtx = new BibliaDataContext();
-            var result = await dtx.AsQueryableAsync<Libro>()
+            return await dtx.AsQueryableAsync<Libro>()
                 .Where(l => l.Nombre.ToLower().Contains(filtro.ToLower()))
                 .ToListAsync();
-            return result;
         }
         public async Task<List<Versiculo>> BuscarVersiculos(string filtro, Action<string> status, Action<List<Versiculo>> resultadosParciales)
         {
